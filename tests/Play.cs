@@ -90,6 +90,29 @@ public abstract class Play : IDisposable
 		}
 	}
 
+	/// <summary>A copy on the trolley let go on a holder of another kind goes back to its slot with the invalid sound.</summary>
+	protected void DropOnAnotherKindsHolder()
+	{
+		string copy = Active("Item").First(n => n.EndsWith("(Clone)"));
+		ItemType kind = Get<ItemHolder>("Holder" + copy.Substring(4, copy.Length - 11)).itemType;
+		ItemHolder other = Engine.Objects.Select(o => o.GetComponent<ItemHolder>()).First(h => h != null && h.itemType != kind);
+		GameObject slot = Find(copy).transform.parent.gameObject;
+		Assert.Contains("\u266a Invalid", Do("drag " + copy + " " + other.name, "wait 0.5"));
+		Assert.True(Distance(Find(copy), slot) < 0.01f);
+		Assert.NotSame(Find(copy), other.normal);
+	}
+
+	/// <summary>Once the first entry's kind is bought, another of that kind goes back to the shelf with the invalid sound.</summary>
+	protected void BuyAKindTwice()
+	{
+		string type = Find("Grid").transform.GetChild(0).GetComponent<UISprite>().spriteName;
+		Do("drag " + ShelfItem(type).name + " PurchaseTrolley", "wait 0.5");
+		GameObject unlisted = ShelfItem(type);
+		Assert.Contains("\u266a Invalid", Do("drag " + unlisted.name + " PurchaseTrolley", "wait 0.5"));
+		Assert.True(Distance(unlisted, unlisted.transform.parent.gameObject) < 0.01f);
+		Assert.Equal(0, Find("Basket2").transform.childCount);
+	}
+
 	/// <summary>An item of that kind that can be dragged from the shelf.</summary>
 	protected static GameObject ShelfItem(string type)
 	{
