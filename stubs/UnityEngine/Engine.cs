@@ -118,7 +118,7 @@ namespace UnityEngine
 			if (methods.TryGetValue(key, out found)) return found;
 			for (Type t = type; found == null && t != typeof(MonoBehaviour); t = t.BaseType)
 				found = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
-					.Where(m => m.Name == name && m.GetParameters().Length <= 1).OrderBy(m => m.GetParameters().Length).LastOrDefault();
+					.FirstOrDefault(m => m.Name == name && m.GetParameters().Length <= 1);
 			return methods[key] = found;
 		}
 

@@ -74,7 +74,7 @@ namespace UnityEngine
 		public T GetComponent<T>()
 		{
 			foreach (Component c in components)
-				if (!c.destroyed && c is T) return (T)(object)c;
+				if (c is T) return (T)(object)c;
 			return default(T);
 		}
 
@@ -106,7 +106,7 @@ namespace UnityEngine
 		public bool enabled
 		{
 			get { return mEnabled; }
-			set { if (mEnabled == value) return; mEnabled = value; if (gameObject != null) Engine.Refresh(gameObject); }
+			set { if (mEnabled == value) return; mEnabled = value; Engine.Refresh(gameObject); }
 		}
 	}
 

@@ -16,7 +16,7 @@ namespace UnityEngine
 		public static Vector3 operator -(Vector3 a, Vector3 b) { return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z); }
 		public static Vector3 operator *(Vector3 a, float d) { return new Vector3(a.x * d, a.y * d, a.z * d); }
 		public static Vector3 operator /(Vector3 a, float d) { return new Vector3(a.x / d, a.y / d, a.z / d); }
-		public static Vector3 Scale(Vector3 a, Vector3 b) { return new Vector3(a.x * b.x, a.y * b.y, a.z * b.z); }
+		internal static Vector3 Scale(Vector3 a, Vector3 b) { return new Vector3(a.x * b.x, a.y * b.y, a.z * b.z); }
 		internal static Vector3 Unscale(Vector3 a, Vector3 b) { return new Vector3(a.x / b.x, a.y / b.y, a.z / b.z); }
 		public override string ToString()
 		{
@@ -40,10 +40,7 @@ namespace UnityEngine
 		public static Quaternion identity { get { return new Quaternion(); } }
 	}
 
-	public struct Color
-	{
-		public float r, g, b, a;
-	}
+	public struct Color { }
 
 	public static class Mathf
 	{
@@ -61,7 +58,6 @@ namespace UnityEngine
 	public static class Time
 	{
 		public static float deltaTime { get { return 1f / 30f; } }
-		public static float time { get { return (float)Engine.now; } }
 	}
 
 	public static class Debug
