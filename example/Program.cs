@@ -40,6 +40,7 @@ public static class Program
 			Console.WriteLine("unknown command: " + line);
 			return;
 		}
+		if (verb != "show") Engine.StartPending();
 		GameObject go = Find(words[1], verb != "show");
 		GameObject onto = verb == "drag" && words[2] != "-" ? Find(words[2], true) : null;
 		if (go == null || (verb == "drag" && words[2] != "-" && onto == null))

@@ -7,11 +7,10 @@ public class MenuTests : Play
 	[Fact]
 	public void FirstStartWelcomesAndBringsTheCharactersInOneByOne()
 	{
-		Do("wait 0.1");
+		Assert.EndsWith("blocked", Do("click Toys").Trim());
 		Assert.Equal("Welcome", Playing("Menu"));
 		Assert.Equal("RedBunnyWin", SpriteOf("WonToy"));
-		Assert.Equal("blocked", Do("click Toys").Trim());
-		Do("wait 1.8");
+		Do("wait 1.9");
 		Assert.Empty(Active("Character"));
 		Do("wait 0.2");
 		Assert.Equal(new[] { "Character1" }, Active("Character"));

@@ -62,9 +62,7 @@ namespace UnityEngine
 			frameCount++;
 			now = frameCount * (double)Time.deltaTime;
 			Input.NextFrame();
-			MonoBehaviour[] live = Behaviours();
-			foreach (MonoBehaviour mb in live)
-				if (mb.awoken && !mb.started && mb.onEnabled) { mb.started = true; Call(mb, "Start", null); }
+			MonoBehaviour[] live = StartPending();
 			foreach (MonoBehaviour mb in live)
 				if (mb.started && mb.onEnabled && !mb.destroyed) Call(mb, "Update", null);
 			foreach (Routine r in routines.ToArray())
@@ -76,6 +74,15 @@ namespace UnityEngine
 			foreach (KeyValuePair<Object, double> d in destroys.ToArray())
 				if (now >= d.Value - 1e-6) { destroys.Remove(d); DestroyNow(d.Key); }
 			if (levelToLoad != null) { string level = levelToLoad; levelToLoad = null; LoadScene(level); }
+		}
+
+		/// <summary>Runs Start on the scripts that have woken and not started, as Unity does before a frame's input; returns the live scripts.</summary>
+		public static MonoBehaviour[] StartPending()
+		{
+			MonoBehaviour[] live = Behaviours();
+			foreach (MonoBehaviour mb in live)
+				if (mb.awoken && !mb.started && mb.onEnabled) { mb.started = true; Call(mb, "Start", null); }
+			return live;
 		}
 
 		static MonoBehaviour[] Behaviours()
