@@ -672,9 +672,8 @@ public class CakeMakerManager : MonoBehaviour
     public void AddCakeItem(UISprite sprite, string text)
     {
         CakeAnimation.Play();
-        // Peek throws if the stack is empty, so items placed after the card has been popped, or
-        // before an order exists, would fail here.
-        if (cakeStack.Peek() == text)
+        // Between customers the stack is empty, and an item placed then is taken as a wrong one.
+        if (cakeStack.Count > 0 && cakeStack.Peek() == text)
         {
             var obj = NGUITools.AddChild(CakeAnimation.gameObject, particles);
             // A z of -100 keeps the particle burst drawn in front of the cake.

@@ -85,6 +85,8 @@ public class CurrencyDragAndDrop : UIDragDropItem
         // Re-enabled so the note can be picked up again.
         this.GetComponent<BoxCollider>().enabled = true;
         Destroy(tp, .4f);
+        ts.PlayReverse();
+        Destroy(ts, .4f);
     }
 
     void onReached()
@@ -98,8 +100,8 @@ public class CurrencyDragAndDrop : UIDragDropItem
         AudioManager.Instance.PlayAnClip(BillingManager.instance.particlesClip);
         Destroy(ts, .1f);
         Destroy(tp);
-        // currencyLeft is decremented when the move starts, not on arrival. A note that arrives
-        // after the count has reached zero ends billing.
+        // Each note is counted on arrival, so only the last one to arrive ends billing.
+        BillingManager.instance.currencyLeft -= 1;
         if (BillingManager.instance.currencyLeft <= 0)
         {
             BillingManager.instance.endGame();
@@ -109,8 +111,6 @@ public class CurrencyDragAndDrop : UIDragDropItem
 
     void moveToPosition(Transform targetLocation)
     {
-        // The slot is counted at drop time, before the 0.3 s flight finishes.
-        BillingManager.instance.currencyLeft -= 1;
         tp = this.gameObject.AddComponent<TweenPosition>();
         tp.from = this.transform.position;
         tp.to = targetLocation.position;

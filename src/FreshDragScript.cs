@@ -136,8 +136,8 @@ public class FreshDragScript : UIDragDropItem
         if (isPurchasing == true)
         {
             GetComponent<UIWidget>().depth = 4;
-            GetComponent<TweenScale>().PlayReverse();
         }
+        GetComponent<TweenScale>().PlayReverse();
 
     }
 

@@ -370,6 +370,7 @@ public class IceCreamManager : MonoBehaviour
 				Bunties.gameObject.SetActive (false);
 				Berry.gameObject.SetActive (false);
 				Scoop.gameObject.SetActive (false);
+				IcecreamStack.Clear ();
 		}
 	
 		/// <summary>

@@ -90,8 +90,8 @@ public class NewBeautyDragScript : UIDragDropItem
         if (isPurchasing == true)
         {
             GetComponent<UIWidget>().depth = 4;
-            GetComponent<TweenScale>().PlayReverse();
         }
+        GetComponent<TweenScale>().PlayReverse();
     }
 
     /// <summary>

@@ -55,7 +55,7 @@ public class PurchaseDragScript : UIDragDropItem
     {
 		InvalidMovement.instance.Invalid ();
         tp = this.gameObject.AddComponent<TweenPosition>();
-        tp.from = this.transform.position;
+        tp.from = this.transform.localPosition;
         // The return target is a fixed local position, not one recorded when the drag started.
         tp.to = new Vector3(-379, 23.9f, 0f);
         tp.worldSpace = false;
@@ -63,6 +63,8 @@ public class PurchaseDragScript : UIDragDropItem
         tp.PlayForward();
         this.GetComponent<BoxCollider>().enabled = true;
         Destroy(tp, .4f);
+        ts.PlayReverse();
+        Destroy(ts, .4f);
     }
 
     void onReached()

@@ -134,16 +134,16 @@ public class RottenDragScript : UIDragDropItem {
         // Parented to TrashBox first, so the local target below is measured in the bin's space.
         gameObject.transform.parent = GameManagerVegetables.instance.TrashBox.transform;
         tp = gameObject.AddComponent<TweenPosition>();
-        tp.from = transform.position;
+        tp.from = transform.localPosition;
         tp.to = new Vector3(25.84f, 164f, 0f);
         tp.duration = .2f;
         tp.worldSpace = false;
 
 
         TweenScale ts = GetComponent<TweenScale>();
-        // Reset before retargeting so the forward play starts from the current scale.
-        ts.ResetToBeginning();
         ts.from = transform.localScale;
+        // Reset after retargeting, so the forward play starts from the current scale.
+        ts.ResetToBeginning();
         ts.to = Vector3.one;
         ts.duration = 1f;
 

@@ -35,6 +35,7 @@ public class BillingTests : Play
 		Assert.DoesNotContain("beepClip", moved);
 		Assert.True(Get<BoxCollider>("Packet2").enabled);
 		Assert.Equal(pile.x, Find("Packet2").transform.position.x, 3);
+		Assert.Equal(1f, Find("Packet2").transform.localScale.x, 3);
 		Assert.Equal(3, BillingManager.instance.packetsList.Count);
 
 		Vector3 start = Find("NoteTEN").transform.position;

@@ -26,7 +26,8 @@ public class CakeTests : Play
 			Assert.Equal("givetocustomercake", Playing("CakeSprite"));
 			Assert.Contains("\u266a thankyou", Do("wait 1"));
 			Assert.False(Find("Order").activeSelf);
-			Do("wait 6.5");
+			Assert.EndsWith("\u266a putItemIn", Do("wait 2", "click cake1").Trim());
+			Do("wait 4.5");
 		}
 		Assert.EndsWith("\u266a endGameClip\nscene billing", Output.Trim());
 	}
