@@ -117,7 +117,7 @@ public class CakeMakerManager : MonoBehaviour
             NGUITools.Destroy(tweenPostion);
             tweenPostion = MainCharacter.AddComponent<TweenPosition>();
             tweenPostion.ResetToBeginning();
-            tweenPostion.@from = startPos.transform.position;
+            tweenPostion.from = startPos.transform.position;
             tweenPostion.to = stopPost.transform.position;
             tweenPostion.worldSpace = true;
             tweenPostion.duration = 1;
@@ -166,7 +166,7 @@ public class CakeMakerManager : MonoBehaviour
         // Adds the walk-out tween, and sendCustomer(3) starts the next walk-in after 3 seconds,
         // once this 1.5 second walk-out is done.
         tweenPostion = MainCharacter.AddComponent<TweenPosition>();
-        tweenPostion.@from = stopPost.transform.position;
+        tweenPostion.from = stopPost.transform.position;
         tweenPostion.to = endPos.transform.position;
         tweenPostion.worldSpace = true;
         tweenPostion.duration = 1.5f;
