@@ -160,7 +160,7 @@ public class CakeMakerManager : MonoBehaviour
         // Puts the cake back at its start position and size after the give-to-customer animation
         // moved it.
         CakeSprite.transform.localPosition = new Vector3(-22.3f, -83.4f);
-        CakeSprite.transform.localScale = new Vector3(1f,1f,1f);
+        CakeSprite.transform.localScale = Vector3.one;
 
         OrderObj.SetActive(false);
         // Adds the walk-out tween, and sendCustomer(3) starts the next walk-in after 3 seconds,

@@ -76,7 +76,7 @@ public class GameManagerBeauty : MonoBehaviour {
 			// missing items. The source is inactive, so the copy must be activated.
 			var item = NGUITools.AddChild (this.trollyPositions [i].gameObject, this.selectedMissingtems [i].normal);
 			item.SetActive (true);
-			item.transform.localPosition = new Vector3 (0, 0, 0);
+			item.transform.localPosition = Vector3.zero;
 			item.GetComponent<UIWidget> ().depth = 8;
 			item.GetComponent<BoxCollider> ().enabled = true;
 			NewBeautyDragScript script = item.GetComponent<NewBeautyDragScript> ();

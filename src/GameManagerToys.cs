@@ -106,7 +106,7 @@ public class GameManagerToys : MonoBehaviour {
             // trollyPositions needs at least as many entries as there are selected items.
             GameObject go = NGUITools.AddChild(trollyPositions[i].gameObject, selectedMissingtems[i].normal);
             go.SetActive(true);
-            go.transform.localPosition = new Vector3(0, 0, 0);
+            go.transform.localPosition = Vector3.zero;
             go.GetComponent<UIWidget>().depth = 8;
             go.GetComponent<BoxCollider>().enabled = true;
             NewToysDragScript tds = go.GetComponent<NewToysDragScript>();

@@ -167,7 +167,7 @@ public class GameManagerVegetables : MonoBehaviour
             // trollyPositions needs at least selectedRottenItems.Count entries.
             GameObject go = NGUITools.AddChild(trollyPositions[i].gameObject, selectedRottenItems[i].normal);
             go.SetActive(true);
-            go.transform.localPosition = new Vector3(0, 0, 0);
+            go.transform.localPosition = Vector3.zero;
             go.GetComponent<UIWidget>().depth = 8;
             go.GetComponent<BoxCollider>().enabled = true;
             FreshDragScript fds = go.GetComponent<FreshDragScript>();
@@ -247,7 +247,7 @@ public class GameManagerVegetables : MonoBehaviour
         yield return new WaitForSeconds(1.5f);
         AudioManager.Instance.PlayAnClip(thankYouClip);
         yield return new WaitForSeconds(2.5f);
-        Application.LoadLevel("weight");
+        Application.LoadLevel(LevelLoaderConstants.WEIGHT);
     }
 
 
